@@ -260,12 +260,13 @@ public class GameTests
         Player.Do("OnResume");
         Player.Do("wait 2.5");
         Assert.True(Shown("LevelComplete"));
+        Assert.False(Shown("Pause"));
     }
 
     [Fact]
     public void RestartResetsTheClockNextMovesOnAndWrapsAndHomeOpensTheMenu()
     {
-        Play("GamePlay", "wait 5", "hit gameover", "OnRestart", "wait 1");
+        Play("GamePlay", "wait 5", "hit gameover", "OnRestart", "wait 0.02");
         Assert.False(Shown("TimeFailed"));
         Assert.Equal("01:59", Text("Timer"));
         Player.Do("OnNext");
