@@ -148,7 +148,7 @@ public static class Player
     }
 
     static IEnumerable<MonoBehaviour> Scripts() =>
-        GameObject.roots.SelectMany(g => g.Tree()).Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>());
+        GameObject.All().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>());
 
     static void Send(string method, params object[] args) => Scripts().ToList().ForEach(s => Call(s, method, args));
 

@@ -65,6 +65,9 @@ namespace UnityEngine
         // This object and all below it.
         internal IEnumerable<GameObject> Tree() => transform.children.SelectMany(c => c.gameObject.Tree()).Prepend(this);
 
+        // Every object of the open scene and the kept ones.
+        internal static IEnumerable<GameObject> All() => roots.SelectMany(g => g.Tree());
+
         public void SetActive(bool value) => activeSelf = value;
 
         public bool CompareTag(string value) => tag == value;
@@ -79,7 +82,7 @@ namespace UnityEngine
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
         // Only an active object is found, as in Unity.
-        public static GameObject Find(string name) => roots.SelectMany(g => g.Tree()).FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+        public static GameObject Find(string name) => All().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
     }
 
     public class Collider : Component { }
