@@ -64,7 +64,8 @@ public class LevelSelectionController : MonoBehaviour
 
         // Above level 9 the list opens on the second page, levels1.
         if (UnlockedLevel > 9) {
-            onNext();
+            levels.SetActive(false);
+            levels1.SetActive(true);
         }
 
         // Unlocks buttons 0 to UnlockedLevel-1. UnlockedLevel never goes past 15, so Levels needs

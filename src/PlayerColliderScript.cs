@@ -17,8 +17,8 @@ public class PlayerColliderScript : MonoBehaviour
     }
 
     /// <summary>
-    /// A gameover trigger shows the fail dialog at once. A FinishPoint trigger switches cameras and
-    /// shows the result after a delay.
+    /// A gameover trigger shows the fail dialog at once. A FinishPoint trigger switches cameras,
+    /// stops the clock and shows the result after a delay.
     /// </summary>
     void OnTriggerEnter(Collider other)
     {
@@ -29,6 +29,7 @@ public class PlayerColliderScript : MonoBehaviour
         else if (other.gameObject.CompareTag("FinishPoint"))
         {
             main_script.switchCamera();
+            game_play_script.GetComponent<TimeScript>().stopCountDownTimer();
             // Started by name, so the coroutine method must keep the name ShowDialog.
             StartCoroutine("ShowDialog");
         }

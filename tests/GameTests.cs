@@ -204,6 +204,9 @@ public class GameTests
         Assert.Equal("700", Text("Total"));
         Assert.Equal(700, PlayerPrefs.GetInt("coins", 0));
         Assert.Equal(2, PlayerPrefs.GetInt("UnlockedLevelNumber", 1));
+        Play("GamePlay", "wait 118", "hit FinishPoint", "wait 3.5");
+        Assert.False(Shown("TimeFailed"));
+        Assert.Equal(900, PlayerPrefs.GetInt("coins", 0));
     }
 
     [Fact]
