@@ -4,16 +4,16 @@ using UnityEngine;
 
 public class PlayerColliderScript : MonoBehaviour
 {
-    GameObject game_play_script;
+    GameObject game_play_controller;
     Game_Play_UI_Script ui_script;
     GamePlayControllerScript main_script;
     
     // Use this for initialization
     void Start()
     {
-        game_play_script = GameObject.Find("GamePlayController");
-        ui_script = game_play_script.GetComponent<Game_Play_UI_Script>();
-        main_script = game_play_script.GetComponent<GamePlayControllerScript>();
+        game_play_controller = GameObject.Find("GamePlayController");
+        ui_script = game_play_controller.GetComponent<Game_Play_UI_Script>();
+        main_script = game_play_controller.GetComponent<GamePlayControllerScript>();
     }
 
     /// <summary>
@@ -29,7 +29,7 @@ public class PlayerColliderScript : MonoBehaviour
         else if (other.gameObject.CompareTag("FinishPoint"))
         {
             main_script.switchCamera();
-            game_play_script.GetComponent<TimeScript>().stopCountDownTimer();
+            game_play_controller.GetComponent<TimeScript>().stopCountDownTimer();
             // Started by name, so the coroutine method must keep the name ShowDialog.
             StartCoroutine("ShowDialog");
         }
