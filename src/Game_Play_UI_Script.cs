@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.SocialPlatforms;
 using UnityEngine.SceneManagement;
 
 public class Game_Play_UI_Script : MonoBehaviour

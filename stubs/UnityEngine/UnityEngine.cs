@@ -168,9 +168,3 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(string sceneName) => Player.Load(sceneName);
     }
 }
-
-namespace UnityEngine.SocialPlatforms
-{
-    // The scripts name this namespace but use nothing in it.
-    class Unused { }
-}
